@@ -7,6 +7,7 @@ public class CoinController : MonoBehaviour {
 	void Start ()
 	{
 		_cam = Camera.main;
+		StartCoroutine(checkDistansePlayer());
 	}
 	
 	// Update is called once per frame
