@@ -123,7 +123,7 @@ public class GameController : MonoBehaviour,IInterstitialAdListener,IBannerAdLis
 					Appodeal.show(adTypeInterstitial);
 					_SoundController._AudioSource_for_Musick.volume=0;
 					countRestart=0;
-					// Pauses under the ad. hideTutorPanel or onInterstitialFailedToLoad resumes.
+					// Pauses under the ad. hideTutorPanel resumes.
 					SetPause(true);
 				}
 			}
@@ -485,9 +485,12 @@ public class GameController : MonoBehaviour,IInterstitialAdListener,IBannerAdLis
 	public void onInterstitialFailedToLoad()
 	{
 		print("Appodeal. Interstitial failed");
-		// Otherwise the pause and mute from Start would stay.
+		// Otherwise the mute from Start would stay; a pause that a shown panel holds stays until that panel resumes.
 		_SoundController._AudioSource_for_Musick.volume=0.5f;
-		SetPause(false);
+		if (!tutor_panel.activeSelf && !PanelRestart.activeSelf && !PanelGameOver.activeSelf && !panel_with_sound_bt.activeSelf)
+		{
+			SetPause(false);
+		}
 	}
 
 	public void onInterstitialShown()

@@ -39,6 +39,7 @@ public class PlayTests : Scene
 	public void AFallPausesAndCountsDownToTheGameOverPanel()
 	{
 		FallOut();
+		Game.onInterstitialFailedToLoad();
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("PlayOneShot fall", logs);
 		// The falling platform at the top fell from under the player after its landing.
@@ -136,6 +137,7 @@ public class PlayTests : Scene
 		Vector2 velocity = Player.rb.velocity;
 		float height = Player.transform.position.y;
 		Click("GameController", "setPause_BT");
+		Game.onInterstitialFailedToLoad();
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(Game.panel_with_sound_bt.activeSelf);
 		Frames(30);

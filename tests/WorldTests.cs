@@ -117,7 +117,8 @@ public class WorldTests : Scene
 		Program.Load();
 		Assert.Equal(0, Time.timeScale);
 		Game.onInterstitialFailedToLoad();
-		Assert.Equal(1, Time.timeScale);
+		Assert.Equal(0, Time.timeScale);
+		Assert.True(Player.rb.isKinematic);
 		Assert.Equal(0.5f, Game._SoundController._AudioSource_for_Musick.volume);
 	}
 
