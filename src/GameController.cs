@@ -176,7 +176,6 @@ public class GameController : MonoBehaviour,IInterstitialAdListener,IBannerAdLis
 	if (!pauseState)
 		{
             _PC.rb.isKinematic=pauseState;
-			_PC.rb.velocity = Vector2.zero;
 			// Restores the velocity saved when pausing, so motion resumes where it stopped.
 			_PC.rb.velocity = tempVelocity;
 			Time.timeScale = 1; 
@@ -331,13 +330,12 @@ public class GameController : MonoBehaviour,IInterstitialAdListener,IBannerAdLis
 	/// </summary>
 	public Vector2 getPosMeduza()
 	{
-		allPlatform=null;
 		tempVec2 = new Vector2(Camera.main.transform.position.x,Camera.main.transform.position.y);
 		maxDistanse=20f;
 		GameObject[] PlatformArray = GameObject.FindGameObjectsWithTag("Platform");
 		GameObject[] PlatformFallArray = GameObject.FindGameObjectsWithTag("PlatformFall");
 		GameObject[] PlatformX2Array = GameObject.FindGameObjectsWithTag("platformX2");
-		allPlatform=PlatformArray.ToArray().Concat(PlatformFallArray.ToArray()).Concat(PlatformX2Array.ToArray()).ToArray();
+		allPlatform=PlatformArray.Concat(PlatformFallArray).Concat(PlatformX2Array).ToArray();
 		for (int i = 0; i < allPlatform.Length; i++) 
 		{
 			float dist = Vector3.Distance(allPlatform[i].transform.position, camera.transform.position);
