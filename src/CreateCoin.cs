@@ -12,17 +12,15 @@ public class CreateCoin : MonoBehaviour {
 		allCoins[1]=coinSimpleX2;
 		allCoins[2]=coinSimpleX4;
 		allCoins[3]=coinSimpleX6;
-		GameObject _temp= null;
 		// A marker: spawns one random coin prefab beside itself, then deactivates.
-		_temp = Instantiate(randomCoin(),transform.position,Quaternion.identity);
-		_temp.transform.SetParent(transform.parent.gameObject.transform);
+		GameObject _temp = Instantiate(randomCoin(),transform.position,Quaternion.identity);
+		_temp.transform.SetParent(transform.parent);
 		this.gameObject.SetActive(false);
 	}
 	
 	GameObject randomCoin()
 	{
 		// The int upper bound is exclusive, so the index is 0 to 3.
-		GameObject coin = allCoins[Random.Range(0,allCoins.Length)];
-		return coin;
+		return allCoins[Random.Range(0,allCoins.Length)];
 	}
 }

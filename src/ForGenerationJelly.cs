@@ -44,7 +44,7 @@ public class ForGenerationJelly : MonoBehaviour
             _temp = Instantiate(VerticalPlatform, transform.position, Quaternion.identity);
         }
 		// Reparents the spawn to this marker's parent so it stays after the marker deactivates.
-		_temp.transform.SetParent(transform.parent.gameObject.transform);
+		_temp.transform.SetParent(transform.parent);
 		_sp.enabled = false;
 		this.gameObject.SetActive(false);
 	}
