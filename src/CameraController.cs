@@ -4,7 +4,6 @@ public class CameraController : MonoBehaviour {
 	public float smoothSpeed = 3;
 	public Vector3 upLastPoint;
 
-	Vector3 currentvelocity;
 	private void LateUpdate()
 	{
 		// The camera only moves up; a falling player leaves the view instead of pulling it down.
