@@ -483,12 +483,8 @@ public class GameController : MonoBehaviour,IInterstitialAdListener,IBannerAdLis
 	public void onInterstitialFailedToLoad()
 	{
 		print("Appodeal. Interstitial failed");
-		// Otherwise the mute from Start would stay; a pause that a shown panel holds stays until that panel resumes.
+		// Otherwise the mute from Start would stay. Every pause is held by a shown panel, which resumes it.
 		_SoundController._AudioSource_for_Musick.volume=0.5f;
-		if (!tutor_panel.activeSelf && !PanelRestart.activeSelf && !PanelGameOver.activeSelf && !panel_with_sound_bt.activeSelf)
-		{
-			SetPause(false);
-		}
 	}
 
 	public void onInterstitialShown()

@@ -112,6 +112,10 @@ public class WorldTests : Scene
 		Assert.Equal(0, Appodeal.shown & 8);
 		Game.onRewardedVideoFailedToLoad();
 		Assert.True(Game.text_ads_error.activeSelf);
+		Frames(50);
+		Vector2 velocity = Player.rb.velocity;
+		Game.onInterstitialFailedToLoad();
+		Assert.Equal(velocity, Player.rb.velocity);
 
 		PlayerPrefs.SetInt("countRestart", 4);
 		Program.Load();
